@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+
+using XBSlink.Android.Pm;
+
+namespace XBSlink.Android.Grid
+{
+    /// <summary>
+    /// Rows over a list of UserPM. The caller's list is held by reference, so the caller's changes
+    /// to it show here.
+    /// </summary>
+    public class PMListAdapter : BaseAdapter
+    {
+        Activity context;
+        public List<UserPM> items;
+
+        public PMListAdapter(Activity context, List<UserPM> elements)
+        {
+            this.context = context;
+            this.items = elements;
+        }
+
+        public override int Count
+        {
+            get { return items.Count; }
+        }
+
+        /// <summary>
+        /// Returns the position, not the conversation. Use GetItemAtPosition to get the element.
+        /// </summary>
+        public override Java.Lang.Object GetItem(int position)
+        {
+            return position;
+        }
+
+        public override long GetItemId(int position)
+        {
+            return position;
+        }
+
+        public UserPM GetItemAtPosition(int position)
+        {
+            UserPM item = items[position];            
+            return item;
+        }        
+    }
+}

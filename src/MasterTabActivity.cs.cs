@@ -1,0 +1,33 @@
+using Android.App;
+using Android.Content;
+using Android.Util;
+using Android.Widget;
+using Android.OS;
+using Android.Views;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+
+using XBSlink.Android.Grid;
+
+
+namespace XBSlink.Android
+{
+    /// <summary>
+    /// Base for tab content screens, which keep the screen on while shown.
+    /// </summary>
+    public class MasterTabActivity : Activity
+    {
+        /// <summary>
+        /// Valid only when hosted as a tab in a MainTabActivity. Any other parent makes the cast
+        /// throw InvalidCastException.
+        /// </summary>
+        public MainTabActivity _mainActivity { get { return (MainTabActivity)this.Parent; } }        
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);            
+            Window.AddFlags(WindowManagerFlags.KeepScreenOn);         
+        }
+    }    
+    
+}
