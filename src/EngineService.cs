@@ -407,6 +407,14 @@ namespace XBSlink.Android
 				{
 					this.ProcessStart();
 				}
+				else if (action_type == _ACTION_REFRESH_CLOUDS)
+				{
+					lock (EnvironmentEx._clouds_cache)
+					{
+						EnvironmentEx._clouds_cache.Clear();
+					}
+					EnvironmentEx.udp_client.Process.KAI_CLIENT_GET_VECTORS();
+				}
 				else if (action_type == _ACTION_CREATE_JOIN_CLOUD)
 				{
 					

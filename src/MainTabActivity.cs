@@ -16,7 +16,7 @@ using XBSlink.Android.Messages;
 
 namespace XBSlink.Android
 {
-	[Activity(Label = "XBSlink Remote", Icon = "@drawable/icon")]
+	[Activity(Label = "XBSlink Remote", Icon = "@drawable/icon", MainLauncher = true)]
 	public class MainTabActivity : MasterActivity
 	{
         /// <summary>

@@ -28,6 +28,16 @@ namespace XBSlink.Android
             base.OnCreate(savedInstanceState);            
             Window.AddFlags(WindowManagerFlags.KeepScreenOn);         
         }
+
+        /// <summary>
+        /// Opens the PM chat with username, which PMChatActivity reads from the extra "_nickname".
+        /// </summary>
+        public void StartPmChat(string username)
+        {
+            var intent = new Intent(this, typeof(PMChatActivity));
+            intent.PutExtra("_nickname", username);
+            StartActivity(intent);
+        }
     }    
     
 }

@@ -35,6 +35,9 @@ namespace XBSlink.Android {
 		}
 		
 		public partial class Drawable {
+			// aapt resource value: 0x7f020022
+			public const int config = 2130837538;
+			
 			// aapt resource value: 0x7f020000
 			public const int CustomSelector = 2130837504;
 			
@@ -110,8 +113,23 @@ namespace XBSlink.Android {
 			// aapt resource value: 0x7f020018
 			public const int ic_tab_artists_white = 2130837528;
 			
+			// aapt resource value: 0x7f020023
+			public const int ic_tab_chat = 2130837539;
+			
+			// aapt resource value: 0x7f020024
+			public const int ic_tab_main = 2130837540;
+			
+			// aapt resource value: 0x7f020025
+			public const int ic_tab_pm = 2130837541;
+			
+			// aapt resource value: 0x7f020026
+			public const int ic_tab_users = 2130837542;
+			
 			// aapt resource value: 0x7f020019
 			public const int Icon = 2130837529;
+			
+			// aapt resource value: 0x7f020027
+			public const int icon = 2130837543;
 			
 			// aapt resource value: 0x7f02001a
 			public const int Icon2 = 2130837530;
@@ -119,11 +137,20 @@ namespace XBSlink.Android {
 			// aapt resource value: 0x7f02001b
 			public const int icon_key = 2130837531;
 			
+			// aapt resource value: 0x7f020028
+			public const int info = 2130837544;
+			
+			// aapt resource value: 0x7f020029
+			public const int log = 2130837545;
+			
 			// aapt resource value: 0x7f02001c
 			public const int more = 2130837532;
 			
 			// aapt resource value: 0x7f02001d
 			public const int overflow = 2130837533;
+			
+			// aapt resource value: 0x7f02002a
+			public const int proflie = 2130837546;
 			
 			// aapt resource value: 0x7f02001e
 			public const int reconnect = 2130837534;
@@ -190,6 +217,12 @@ namespace XBSlink.Android {
 			// aapt resource value: 0x7f070039
 			public const int PMViewTittle = 2131165241;
 			
+			// aapt resource value: 0x7f07004b
+			public const int USER_ROW_IMAGE = 2131165259;
+			
+			// aapt resource value: 0x7f07004c
+			public const int USER_ROW_TEXT = 2131165260;
+			
 			// aapt resource value: 0x7f070047
 			public const int UsersViewDescription = 2131165255;
 			
@@ -201,6 +234,9 @@ namespace XBSlink.Android {
 			
 			// aapt resource value: 0x7f070046
 			public const int UsersViewTittle = 2131165254;
+			
+			// aapt resource value: 0x7f070049
+			public const int btnChatMessage = 2131165257;
 			
 			// aapt resource value: 0x7f070012
 			public const int btnChatSend = 2131165202;
@@ -252,6 +288,9 @@ namespace XBSlink.Android {
 			
 			// aapt resource value: 0x7f07000f
 			public const int chkChatLogScrollToCarret = 2131165199;
+			
+			// aapt resource value: 0x7f07004a
+			public const int chkChatLogScrollToCarret1 = 2131165258;
 			
 			// aapt resource value: 0x7f070033
 			public const int chkPMChatScrollToCarret = 2131165235;
@@ -378,6 +417,12 @@ namespace XBSlink.Android {
 			// aapt resource value: 0x7f030003
 			public const int Log = 2130903043;
 			
+			// aapt resource value: 0x7f03000e
+			public const int Main = 2130903054;
+			
+			// aapt resource value: 0x7f03000f
+			public const int MainChat = 2130903055;
+			
 			// aapt resource value: 0x7f030004
 			public const int MainTab = 2130903044;
 			
@@ -404,6 +449,9 @@ namespace XBSlink.Android {
 			
 			// aapt resource value: 0x7f03000c
 			public const int TestButtons = 2130903052;
+			
+			// aapt resource value: 0x7f030010
+			public const int UserListItem = 2130903056;
 			
 			// aapt resource value: 0x7f03000d
 			public const int UsersView = 2130903053;

@@ -122,6 +122,10 @@ namespace XBSlink.Android.ChatEngine
             {
                 _chat_cache = "";
             }
+            lock (_chat_style)
+            {
+                _chat_style.Clear();
+            }
         }
 
         public void ClearNewChannel(String  channel)

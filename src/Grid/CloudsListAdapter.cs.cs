@@ -43,6 +43,22 @@ namespace XBSlink.Android.Grid
             return position;
         }
 
+        /// <summary>
+        /// Reuses convertView as UsersListAdapter does: the cloud's name, its node count and
+        /// maximum, and the key icon on a private cloud.
+        /// </summary>
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            xbs_cloud item = items[position];
+            View view = convertView;
+            if (view == null) // no view to re-use, create new
+                view = context.LayoutInflater.Inflate(Resource.Layout.CloudView, null);
+            view.FindViewById<TextView>(Resource.Id.CloudViewCloudName).Text = item.name;
+            view.FindViewById<TextView>(Resource.Id.CloudViewCloudDescription).Text = item.node_count + " / " + item.max_nodes;
+            view.FindViewById<ImageView>(Resource.Id.CloudViewImage).SetImageResource(item.is_private ? Resource.Drawable.icon_key : 0);
+            return view;
+        }
+
         public xbs_cloud GetItemAtPosition(int position)
         {
             xbs_cloud item = items[position];

@@ -46,6 +46,20 @@ namespace XBSlink.Android.Grid
             return position;
         }
 
+        /// <summary>
+        /// Reuses convertView as UsersListAdapter does: the conversation's user and last message.
+        /// </summary>
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            UserPM item = items[position];
+            View view = convertView;
+            if (view == null) // no view to re-use, create new
+                view = context.LayoutInflater.Inflate(Resource.Layout.PMView, null);
+            view.FindViewById<TextView>(Resource.Id.PMViewTittle).Text = item.username;
+            view.FindViewById<TextView>(Resource.Id.PMViewDescription).Text = item.last_message;
+            return view;
+        }
+
         public UserPM GetItemAtPosition(int position)
         {
             UserPM item = items[position];            
