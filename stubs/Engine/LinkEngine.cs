@@ -76,6 +76,8 @@ namespace Stubs.Engine
                 {
                     IPEndPoint from = null;
                     byte[] data = socket.Receive(ref from);
+                    if (closed)
+                        return;
                     lock (clouds)
                         Handle(Encoding.UTF8.GetString(data), from);
                 }
