@@ -66,10 +66,7 @@ namespace XBSlink.Android {
 
 		///////////////////////////////////////////////////////////////////////////////
 		public void RefreshList () {
-			this.RunOnUiThread(() => {
-				txtCloudsCount.Text = EnvironmentEx._clouds_cache.Count.ToString ();
-				adapter.NotifyDataSetChanged ();
-			});
+			RefreshListView (txtCloudsCount, adapter);
 		}
 
 		///////////////////////////////////////////////////////////////////////////////

@@ -37,10 +37,7 @@ namespace XBSlink.Android {
 
 		///////////////////////////////////////////////////////////////////////////////
 		public void RefreshList () {
-			this.RunOnUiThread(() => {
-				txtPMCount.Text = EnvironmentEx._pm_conversation.Count.ToString ();
-				adapter.NotifyDataSetChanged ();
-			});
+			RefreshListView (txtPMCount, adapter);
 		}
 
 		///////////////////////////////////////////////////////////////////////////////

@@ -41,10 +41,7 @@ namespace XBSlink.Android {
 
 		///////////////////////////////////////////////////////////////////////////////
 		public void RefreshList () {
-			this.RunOnUiThread(() => {
-				txtUsersCount.Text = EnvironmentEx._users_cache.Count.ToString ();
-				adapter.NotifyDataSetChanged ();
-			});
+			RefreshListView (txtUsersCount, adapter);
 		}
 
 		///////////////////////////////////////////////////////////////////////////////

@@ -30,6 +30,18 @@ namespace XBSlink.Android
         }
 
         /// <summary>
+        /// Shows the adapter's row count in txtCount and redraws its list, on the UI thread.
+        /// </summary>
+        public void RefreshListView(TextView txtCount, BaseAdapter adapter)
+        {
+            RunOnUiThread(() =>
+            {
+                txtCount.Text = adapter.Count.ToString();
+                adapter.NotifyDataSetChanged();
+            });
+        }
+
+        /// <summary>
         /// Opens the PM chat with username, which PMChatActivity reads from the extra "_nickname".
         /// </summary>
         public void StartPmChat(string username)
