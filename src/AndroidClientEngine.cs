@@ -19,7 +19,7 @@ namespace XBSlink.Android
         public static xlink_msg last_logged_engine;
 
         public AndroidClientEngineProcess Process;
-        private UdpClient udp;
+        private volatile UdpClient udp;
 
         public event Action<xlink_msg> ProcessReceivedMessage;
         public event Action LoginAccepted;
@@ -49,32 +49,42 @@ namespace XBSlink.Android
             new Thread(() => Receive(socket)) { IsBackground = true }.Start();
         }
 
+        /// <summary>
+        /// The socket is forgotten before it closes, so its receive thread ends without logging.
+        /// </summary>
         public void Stop()
         {
-            if (udp != null)
-                udp.Close();
+            UdpClient socket = udp;
             udp = null;
+            if (socket != null)
+                socket.Close();
         }
 
         private void Receive(UdpClient socket)
         {
             while (socket == udp)
             {
+                IPEndPoint source = null;
+                byte[] data;
                 try
                 {
-                    IPEndPoint source = null;
-                    byte[] data = socket.Receive(ref source);
-                    xlink_msg msg = new xlink_msg(Encoding.UTF8.GetString(data), source.Address);
-                    if (ProcessReceivedMessage != null)
-                        ProcessReceivedMessage(msg);
-                    Process.ProcessMessage(msg);
+                    data = socket.Receive(ref source);
                 }
-                catch (Exception e) when (e is SocketException || e is ObjectDisposedException)
+                catch (Exception) when (socket != udp)
                 {
-                    // A closed socket ends the loop; other errors, such as an unreachable engine, go to the log.
-                    if (socket == udp)
-                        cDebugMessage(e.Message);
+                    // Closed by Stop, which may make the receive fail in any way.
+                    return;
                 }
+                catch (SocketException e)
+                {
+                    // Such as an unreachable engine: logged, and the client goes on.
+                    cDebugMessage(e.Message);
+                    continue;
+                }
+                xlink_msg msg = new xlink_msg(Encoding.UTF8.GetString(data), source.Address);
+                if (ProcessReceivedMessage != null)
+                    ProcessReceivedMessage(msg);
+                Process.ProcessMessage(msg);
             }
         }
 

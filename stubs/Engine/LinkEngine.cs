@@ -81,12 +81,13 @@ namespace Stubs.Engine
                     lock (clouds)
                         Handle(Encoding.UTF8.GetString(data), from);
                 }
+                catch (Exception) when (closed)
+                {
+                    return;
+                }
                 catch (SocketException)
                 {
                     // A client that went away makes the next receive fail; the engine goes on.
-                }
-                catch (ObjectDisposedException)
-                {
                 }
             }
         }
