@@ -136,20 +136,26 @@ namespace Android.App
 
         internal Activity CurrentTabActivity
         {
-            get { return Content != null && Content.Find(v => v is TabHost) != null ? TabHost.CurrentActivity : null; }
+            get
+            {
+                View host = Content != null ? Content.Find(v => v is TabHost) : null;
+                return host != null ? ((TabHost)host).CurrentActivity : null;
+            }
         }
 
         internal override void PerformResume()
         {
             base.PerformResume();
-            if (CurrentTabActivity != null)
-                CurrentTabActivity.PerformResume();
+            Activity tab = CurrentTabActivity;
+            if (tab != null)
+                tab.PerformResume();
         }
 
         internal override void PerformPause()
         {
-            if (CurrentTabActivity != null && CurrentTabActivity.Resumed)
-                CurrentTabActivity.PerformPause();
+            Activity tab = CurrentTabActivity;
+            if (tab != null && tab.Resumed)
+                tab.PerformPause();
             base.PerformPause();
         }
     }
