@@ -69,6 +69,9 @@ namespace XBSlink.Android
                 try
                 {
                     data = socket.Receive(ref source);
+                    // Closed by Stop, which may instead make the receive return an empty datagram.
+                    if (socket != udp)
+                        return;
                 }
                 catch (Exception) when (socket != udp)
                 {

@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Android;
 using Xunit;
 using XBSlink.Android;
@@ -81,6 +82,7 @@ namespace XBSlink.Tests
         public void Stop_logs_out_and_stops_the_client()
         {
             Connect();
+            Thread.Sleep(100); // the receive thread waits on the socket again when Stop closes it
             EngineService.IN_STOP();
             Device.Top.StartService(EnvironmentEx._ENGINE_SERVICE);
             WaitFor(() => EngineLog.Contains(": KAI_CLIENT_LOGOUT;"));
@@ -88,6 +90,7 @@ namespace XBSlink.Tests
             Assert.Equal(EnvironmentEx.ConnectionState.Disconnected, EnvironmentEx.APP_ACTUALSTATE);
             EnvironmentEx.udp_client.Process.KAI_CLIENT_CHAT("late");
             Assert.Contains("client stopped, not sent: KAI_CLIENT_CHAT;late;", EnvironmentEx._log_cache);
+            Assert.DoesNotContain("", EnvironmentEx._log_cache);
         }
 
         [Fact]
