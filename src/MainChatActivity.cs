@@ -113,7 +113,6 @@ namespace XBSlink.Android {
 
 		///////////////////////////////////////////////////////////////////////////////
 		private void RefreshFromCacheValues () {
-			_chat = EnvironmentEx._chat._chat_cache;
 			// Locks are taken local list first, then the shared list. Any other code holding both
 			// must use the same order to avoid deadlock.
 			lock (_chat_style) {
@@ -121,6 +120,7 @@ namespace XBSlink.Android {
 				// resume.
 				_chat_style.Clear();
 				lock (EnvironmentEx._chat._chat_style) {
+					_chat = EnvironmentEx._chat._chat_cache;
 					foreach (SpanConfigs e in EnvironmentEx._chat._chat_style) _chat_style.Add (e);
 				}
 			}

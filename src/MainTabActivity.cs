@@ -142,9 +142,9 @@ namespace XBSlink.Android.Messages
 
         public static string GetJoinNewChannel(string channel)
         {
-            // {0} inserts the platform newline, giving e.g. "14:05 : Joining to lobby chat.", a
+            // {2} inserts the platform newline, giving e.g. "14:05 : Joining to lobby chat.", a
             // rule of '=' and a blank line.
-            return string.Format(DateTime.Now.ToShortTimeString() + " : Joining to " + channel + " chat.{0}==============================={0}{0}", System.Environment.NewLine);
+            return string.Format("{0} : Joining to {1} chat.{2}==============================={2}{2}", DateTime.Now.ToShortTimeString(), channel, System.Environment.NewLine);
         }
 
         public static string GetSystemCreatedJoinedChannel(string channel)

@@ -145,9 +145,10 @@ namespace XBSlink.Android
         protected override void OnResume()
         {
             base.OnResume ();
-            // The history is rebuilt on every resume, so clearing first keeps the list from
-            // holding the previous pass; the text view itself is not cleared here.
+            // The history is rebuilt on every resume, so clearing first keeps the list and the
+            // text view from holding the previous pass.
             elementos.Clear ();
+            txtPMGeneral1.Text = "";
             UserPM usePM;
             lock (EnvironmentEx._pm_conversation) {
                 usePM = EnvironmentEx.FindPmItem (EnvironmentEx._pm_conversation, _nickname);

@@ -4,6 +4,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Android;
+using Android.Content;
 using Xunit;
 using XBSlink.Android;
 
@@ -110,12 +111,12 @@ namespace XBSlink.Tests
         public void Clouds_add_joins_the_named_cloud_and_an_empty_name_sends_nothing()
         {
             Connect();
-            Do("tab clouds", "tap btnCloudsAdd", "type txtCloudsName den", "type txtCloudsPassword pw", "tap btnCloudsAdd");
-            WaitFor(() => EngineLog.Contains(": KAI_CLIENT_VECTOR;den;pw;"));
+            Do("tab clouds", "tap btnCloudsAdd", "type txtCloudsName {den}", "type txtCloudsPassword pw", "tap btnCloudsAdd");
+            WaitFor(() => EngineLog.Contains(": KAI_CLIENT_VECTOR;{den};pw;"));
             Assert.Single(Regex.Matches(EngineLog, "KAI_CLIENT_VECTOR"));
-            Assert.Contains("notification: Creating/joined den...: den (sound)", Phone);
+            Assert.Contains("notification: Creating/joined {den}...: {den} (sound)", Phone);
             Do("tab chat");
-            Assert.Matches("green bold: \".* : Joining to den chat\\.", Screen);
+            Assert.Matches("green bold: \".* : Joining to \\{den} chat\\.", Screen);
         }
 
         [Fact]
@@ -174,6 +175,9 @@ namespace XBSlink.Tests
             Network("pm bob hi");
             WaitFor(() => Screen.Contains("[bob]: hi"));
             Assert.Contains("txtPMGeneral TextView \"hello\n      [bob]: hi", Screen);
+            Device.Top.StartActivity(new Intent(Device.Top, typeof(AboutActivity)));
+            Do("back");
+            Assert.Single(Regex.Matches(Screen, "\\[bob\\]: hi"));
             Assert.Single(Regex.Matches(EngineLog, "pm to bob"));
             Do("menu 0");
             Assert.StartsWith("XBSlink Remote\ntabs:", Screen);

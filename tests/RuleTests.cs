@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 using XBSlink.Android;
 using XBSlink.Android.ChatEngine;
@@ -118,6 +120,27 @@ namespace XBSlink.Tests
             Assert.Contains(" : Joining to den chat.", chat._chat_cache);
             Assert.Equal(new[] { "green", "bold" }, chat._chat_style.Select(s => s.what.ToString()));
             Assert.All(chat._chat_style, s => Assert.Equal(chat._chat_cache.Length, s.end));
+        }
+
+        [Fact]
+        public void Lines_arriving_while_a_channel_is_joined_keep_their_spans_on_their_text()
+        {
+            for (int round = 0; round < 100; round++)
+            {
+                ChatEngine chat = new ChatEngine();
+                for (int i = 0; i < 2000; i++)
+                    chat.ChatAppendLineUsers("bob", "hi");
+                int before = chat._chat_cache.Length;
+                Thread engine = new Thread(() => { for (int i = 0; i < 100; i++) chat.ChatAppendLineUsers("bob", "hi"); });
+                engine.Start();
+                while (chat._chat_cache.Length == before) { }
+                chat.ClearNewChannel("den");
+                engine.Join();
+                string text = chat._chat_cache;
+                Assert.Matches("^\\s+.* : Joining to den chat\\.", text);
+                Assert.Equal(Regex.Matches(text, "\\[bob\\] >> hi").Count, chat._chat_style.Count(s => s.what.ToString() == "red"));
+                Assert.All(chat._chat_style, s => Assert.Matches("^(\\[bob\\] >> hi|.* : Joining to den chat\\.(\\s|=)*)$", text.Substring(s.start, s.end - s.start)));
+            }
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace XBSlink.Android.ChatEngine
 {
     /// <summary>
     /// Keeps the transcript as one string plus the spans that style it. Span offsets index into
-    /// _chat_cache, so the text and the span list must change together.
+    /// _chat_cache, so the text and the span list change together, under the lock on _chat_style.
     /// </summary>
     public class ChatEngine
     {        
@@ -24,15 +24,24 @@ namespace XBSlink.Android.ChatEngine
 
         public void ChatAppendLineSystem(string text)
         {
-            ChatAppendLineSystem(ref _chat_cache, ref _chat_style, text);
+            lock (_chat_style)
+            {
+                ChatAppendLineSystem(ref _chat_cache, ref _chat_style, text);
+            }
         }
         public void ChatAppendLineUsers(string UserName, string text)
         {
-            ChatAppendLineUsers(ref _chat_cache, ref _chat_style, UserName, text);
+            lock (_chat_style)
+            {
+                ChatAppendLineUsers(ref _chat_cache, ref _chat_style, UserName, text);
+            }
         }
         public void ChatAppendMyText(string text)
         {
-            ChatAppendMyText(ref _chat_cache, ref _chat_style, text);
+            lock (_chat_style)
+            {
+                ChatAppendMyText(ref _chat_cache, ref _chat_style, text);
+            }
         }
 
         /// <summary>
@@ -118,12 +127,9 @@ namespace XBSlink.Android.ChatEngine
 
         public void ClearAll()
         {
-            lock (_chat_cache)
-            {
-                _chat_cache = "";
-            }
             lock (_chat_style)
             {
+                _chat_cache = "";
                 _chat_style.Clear();
             }
         }
@@ -132,9 +138,9 @@ namespace XBSlink.Android.ChatEngine
         {            
             // The transcript is emptied first so the join notice opens the new channel's
             // transcript.
-            ClearAll();
-            lock (_chat_cache)
+            lock (_chat_style)
             {
+                ClearAll();
                 ChatAppendLineSystem(ref _chat_cache, ref _chat_style, Messages.SystemMessagesHelper.GetJoinNewChannel(channel));
             }
         }
