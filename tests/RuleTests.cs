@@ -133,7 +133,7 @@ namespace XBSlink.Tests
                 int before = chat._chat_cache.Length;
                 Thread engine = new Thread(() => { for (int i = 0; i < 100; i++) chat.ChatAppendLineUsers("bob", "hi"); });
                 engine.Start();
-                while (chat._chat_cache.Length == before) { }
+                while (Volatile.Read(ref chat._chat_cache).Length == before) { }
                 chat.ClearNewChannel("den");
                 engine.Join();
                 string text = chat._chat_cache;
